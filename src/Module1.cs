@@ -132,1146 +132,1146 @@ unsafe partial class Module1
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("msvcp100.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern void RegisterFacet(std.locale.facet* facet);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
+    [DllImport("msvcp100.dll", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
     internal unsafe static extern void RaiseLengthError(sbyte* message);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("kernel32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern void GetSystemTime(_SYSTEMTIME* systemTime);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("kernel32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal static extern void Sleep(uint milliseconds);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("SimConnect.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int SimConnect_TransmitClientEvent(void* hSimConnect, uint ObjectID, uint EventID, uint dwData, uint GroupID, uint Flags);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("SimConnect.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int SimConnect_SetDataOnSimObject(void* hSimConnect, uint DefineID, uint ObjectID, uint Flags, uint ArrayCount, uint cbUnitSize, void* pDataSet);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
+    [DllImport("msvcp100.dll", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
     internal unsafe static extern void RaiseOutOfRange(sbyte* message);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", EntryPoint="malloc", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
     internal unsafe static extern void* @new(uint size);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("msvcp100.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern std.exception* ConstructException(std.exception* target, std.exception* source);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
+    [DllImport("msvcp100.dll", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
     internal unsafe static extern void ReleaseMemory(void* block);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
     internal unsafe static extern void* memmove(void* destination, void* source, uint count);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", EntryPoint="free", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
     internal unsafe static extern void delete(void* block);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("msvcp100.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern void DestroyException(std.exception* exception);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("msvcp100.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern std.exception* ConstructException(std.exception* target, sbyte** message);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int MessageBoxA(HWND__* hWnd, sbyte* lpText, sbyte* lpCaption, uint uType);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int GetWindowTextA(HWND__* hWnd, sbyte* lpString, int nMaxCount);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("gdi32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int DeleteObject(void* ho);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int EndDialog(HWND__* hDlg, int nResult);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern HWND__* SetFocus(HWND__* hWnd);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern HWND__* GetDlgItem(HWND__* hDlg, int nIDDlgItem);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("kernel32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern void* GlobalFree(void* hMem);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("kernel32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int GlobalUnlock(void* hMem);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("kernel32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern void* GlobalLock(void* hMem);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("kernel32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern void* GlobalAlloc(uint uFlags, uint dwBytes);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("kernel32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int MultiByteToWideChar(uint CodePage, uint dwFlags, sbyte* lpMultiByteStr, int cbMultiByte, char* lpWideCharStr, int cchWideChar);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("msvcp100.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern std.locale.facet* DecrementFacetReference(std.locale.facet* facet);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-graphics-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern void DestroyRectangleShape(sf.RectangleShape* shape);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-graphics-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern void DestroyImage(sf.Image* image);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-system-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern void DestroySfString(sf.String* str);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-graphics-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern void DestroyText(sf.Text* text);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-graphics-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern void DestroyVertexArray(sf.VertexArray* vertices);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-graphics-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern void DestroySprite(sf.Sprite* sprite);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-graphics-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern void DestroyCircleShape(sf.CircleShape* shape);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("winmm.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int PlaySoundA(sbyte* pszSound, HINSTANCE__* hmod, uint fdwSound);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("SimConnect.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int SimConnect_WeatherRequestObservationAtStation(void* hSimConnect, uint RequestID, sbyte* szICAO);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
     internal unsafe static extern int rename(sbyte* oldName, sbyte* newName);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
     internal unsafe static extern int strncmp(sbyte* first, sbyte* second, uint count);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
     internal unsafe static extern double atof(sbyte* text);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("xmlParser.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern sbyte* XmlGetText(XMLNode* node, sbyte* buffer, int* length);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("xmlParser.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern XMLNode* XmlGetChildNode(XMLNode* node, XMLNode* result, sbyte* name, int* index);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("xmlParser.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern sbyte* XmlGetName(XMLNode* node, int index);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("xmlParser.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern XMLNode* XmlGetChildNode(XMLNode* node, XMLNode* result, sbyte* name, int index);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("xmlParser.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern int XmlCountChildren(XMLNode* node, sbyte* name);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
+    [DllImport("xmlParser.dll", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
     internal unsafe static extern XMLNode* XmlGetChildWithAttribute(XMLNode* node, sbyte* name, sbyte* attribute);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("xmlParser.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern XMLNode* XmlGetParent(XMLNode* node, XMLNode* result);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("xmlParser.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern void XmlDestroyNode(XMLNode* node);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("kernel32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int FindClose(void* hFindFile);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("kernel32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int FindNextFileA(void* hFindFile, _WIN32_FIND_DATAA* lpFindFileData);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
     internal static extern int toupper(int c);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("kernel32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern void* FindFirstFileA(sbyte* lpFileName, _WIN32_FIND_DATAA* lpFindFileData);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("shell32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern HINSTANCE__* ShellExecuteA(HWND__* hwnd, sbyte* lpOperation, sbyte* lpFile, sbyte* lpParameters, sbyte* lpDirectory, int nShowCmd);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal static extern int CloseClipboard();
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern void* SetClipboardData(uint uFormat, void* hMem);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal static extern int EmptyClipboard();
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int OpenClipboard(HWND__* hWndNewOwner);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern HWND__* GetFocus();
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int SetWindowLongA(HWND__* hWnd, int nIndex, int dwNewLong);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int GetWindowLongA(HWND__* hWnd, int nIndex);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int GetWindowTextLengthA(HWND__* hWnd);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-window-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern void DestroySfmlWindow(sf.Window* window);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-graphics-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern sf.Texture* GetRenderTextureTexture(sf.RenderTexture* renderTexture);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-graphics-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern void DisplayRenderTexture(sf.RenderTexture* renderTexture);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
     internal unsafe static extern uint strftime(sbyte* buffer, uint maxSize, sbyte* format, tm* time);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-graphics-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern void ClearRenderTarget(sf.RenderTarget* target, sf.Color* color);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-graphics-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern void SetShapeFillColor(sf.Shape* shape, sf.Color* color);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-graphics-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern void SetCircleRadius(sf.CircleShape* shape, float radius);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-graphics-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern sf.CircleShape* CreateCircleShape(sf.CircleShape* shape, float radius, uint pointCount);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-graphics-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern void SetShapeOutlineColor(sf.Shape* shape, sf.Color* color);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-graphics-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern void SetRectangleSize(sf.RectangleShape* shape, sf.Vector2f* size);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-graphics-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern void SetShapeOutlineThickness(sf.Shape* shape, float thickness);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-graphics-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern void SetSpriteColor(sf.Sprite* sprite, sf.Color* color);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-graphics-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern void SetOrigin(sf.Transformable* transformable, float x, float y);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-graphics-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern sf.FloatRect* GetSpriteGlobalBounds(sf.Sprite* sprite, sf.FloatRect* result);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-graphics-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern void SetRotation(sf.Transformable* transformable, float angle);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-graphics-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern sf.Sprite* CreateSprite(sf.Sprite* sprite, sf.Texture* texture);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-graphics-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern sf.Vertex* GetVertex(sf.VertexArray* vertices, uint index);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-graphics-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern sf.VertexArray* CreateVertexArray(sf.VertexArray* vertices, sf.PrimitiveType type, uint vertexCount);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-graphics-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern void DrawToTarget(sf.RenderTarget* target, sf.Drawable* drawable, sf.RenderStates* states);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-graphics-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern void MoveTransformable(sf.Transformable* transformable, float offsetX, float offsetY);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-graphics-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern sf.Color* CreateColor(sf.Color* color, byte r, byte g, byte b, byte a);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-graphics-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern void SetTextFillColor(sf.Text* text, sf.Color* color);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-graphics-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern void SetTextCharacterSize(sf.Text* text, uint size);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-graphics-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern void SetTextStyle(sf.Text* text, uint style);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-system-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern sf.String* AssignSfString(sf.String* str, sbyte* text, std.locale* locale);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-graphics-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern sf.Text* CreateText(sf.Text* text, sf.String* str, sf.Font* font, uint characterSize);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-window-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern void ConstructSfmlWindow(sf.Window* window);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal static extern short GetKeyState(int nVirtKey);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int MoveWindow(HWND__* hWnd, int X, int Y, int nWidth, int nHeight, int bRepaint);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-graphics-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern void SetRenderTargetView(sf.RenderTarget* target, sf.View* view);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-graphics-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern void ResetView(sf.View* view, sf.FloatRect* rectangle);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-graphics-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern sf.View* CreateView(sf.View* view, sf.FloatRect* rectangle);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-window-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern void SetWindowFlag(sf.Window* window, sf.WindowFlag value);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-window-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern void SetWindowSize(sf.Window* window, sf.WindowSize* size);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int TrackPopupMenu(HMENU__* hMenu, uint uFlags, int x, int y, int nReserved, HWND__* hWnd, tagRECT* prcRect);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int ClientToScreen(HWND__* hWnd, tagPOINT* lpPoint);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int DestroyMenu(HMENU__* hMenu);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int InsertMenuA(HMENU__* hMenu, uint uPosition, uint uFlags, uint uIDNewItem, sbyte* lpNewItem);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int AppendMenuA(HMENU__* hMenu, uint uFlags, uint uIDNewItem, sbyte* lpNewItem);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern HMENU__* CreatePopupMenu();
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
     internal unsafe static extern int _strnicmp(sbyte* first, sbyte* second, uint count);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("gdi32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int DeleteDC(HDC__* hdc);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-graphics-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     [return:MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal unsafe static extern bool SaveImageToFile(sf.Image* image, std.String* filename);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-graphics-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern sf.Image* ConstructImage(sf.Image* image);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("gdi32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int BitBlt(HDC__* hdc, int x, int y, int cx, int cy, HDC__* hdcSrc, int x1, int y1, uint rop);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("gdi32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern void* SelectObject(HDC__* hdc, void* h);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("gdi32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern HBITMAP__* CreateCompatibleBitmap(HDC__* hdc, int cx, int cy);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("gdi32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int GetDeviceCaps(HDC__* hdc, int index);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("gdi32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern HDC__* CreateCompatibleDC(HDC__* hdc);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern HDC__* GetWindowDC(HWND__* hWnd);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int ReleaseDC(HWND__* hWnd, HDC__* hDC);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-graphics-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern void ClearImage(sf.Image* image);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-graphics-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern void CreateImageFromPixels(sf.Image* image, uint width, uint height, byte* pixels);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("gdi32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int GetDIBits(HDC__* hdc, HBITMAP__* hbm, uint start, uint cLines, void* lpvBits, tagBITMAPINFO* lpbmi, uint usage);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern HDC__* GetDC(HWND__* hWnd);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int DefWindowProcA(HWND__* hWnd, uint Msg, uint wParam, int lParam);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal static extern void PostQuitMessage(int nExitCode);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int SetForegroundWindow(HWND__* hWnd);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern uint CheckMenuItem(HMENU__* hmenu, uint uIDCheckItem, uint uCheck);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int EnableMenuItem(HMENU__* hMenu, uint uIDEnableItem, uint uEnable);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern HMENU__* GetMenu(HWND__* hWnd);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern ushort RegisterClassExA(tagWNDCLASSEXA* windowClass);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern HICON__* LoadCursorA(HINSTANCE__* hInstance, sbyte* lpCursorName);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern HICON__* LoadIconA(HINSTANCE__* hInstance, sbyte* lpIconName);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int DispatchMessageA(tagMSG* lpmsg);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int TranslateMessage(tagMSG* lpMsg);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int IsDialogMessageA(HWND__* hDlg, tagMSG* lpMsg);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int TranslateAcceleratorA(HWND__* hWnd, HACCEL__* hAccTable, tagMSG* lpMsg);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int GetMessageA(tagMSG* lpMsg, HWND__* hWnd, uint wMsgFilterMin, uint wMsgFilterMax);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-graphics-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     [return:MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal unsafe static extern bool LoadTextureFromFile(sf.Texture* texture, std.String* filename, sf.IntRect* area);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
     internal unsafe static extern sbyte* getenv(sbyte* name);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-graphics-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     [return:MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal unsafe static extern bool LoadFontFromFile(sf.Font* font, std.String* filename);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int GetClientRect(HWND__* hWnd, tagRECT* lpRect);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-graphics-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     [return:MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal unsafe static extern bool CreateRenderTexture(sf.RenderTexture* renderTexture, uint width, uint height, [MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool depthBuffer);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-graphics-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern sf.RenderWindow* CreateRenderWindow(sf.RenderWindow* window, HWND__* handle, sf.ContextSettings* settings);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int ShowWindow(HWND__* hWnd, int nCmdShow);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int RegisterHotKey(HWND__* hWnd, int id, uint fsModifiers, uint vk);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern HACCEL__* LoadAcceleratorsA(HINSTANCE__* hInstance, sbyte* lpTableName);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int LoadStringA(HINSTANCE__* hInstance, uint uID, sbyte* lpBuffer, int nBufferMax);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern HWND__* CreateWindowExA(uint dwExStyle, sbyte* lpClassName, sbyte* lpWindowName, uint dwStyle, int x, int y, int nWidth, int nHeight, HWND__* hWndParent, HMENU__* hMenu, HINSTANCE__* hInstance, void* lpParam);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("ws2_32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int connect(uint s, sockaddr* name, int namelen);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("ws2_32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern uint inet_addr(sbyte* cp);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("ws2_32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal static extern int WSAGetLastError();
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("ws2_32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal static extern int WSACleanup();
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("ws2_32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern uint accept(uint s, sockaddr* addr, int* addrlen);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("ws2_32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal static extern int listen(uint s, int backlog);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("ws2_32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int bind(uint s, sockaddr* name, int namelen);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("ws2_32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal static extern uint socket(int af, int type, int protocol);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("ws2_32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal static extern ushort htons(ushort hostshort);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("ws2_32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern sbyte* inet_ntoa(in_addr address);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("ws2_32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern hostent* gethostbyname(sbyte* name);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("ws2_32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int gethostname(sbyte* hostname, int cbHostname);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("ws2_32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int WSAStartup(ushort wVersionRequired, WSAData* lpWSAData);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("ws2_32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int send(uint s, sbyte* buf, int len, int flags);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
     internal unsafe static extern int* _errno();
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("ws2_32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal static extern int closesocket(uint s);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("ws2_32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int recv(uint s, sbyte* buf, int len, int flags);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("kernel32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal static extern void ExitThread(uint dwExitCode);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
     internal unsafe static extern void* malloc(uint size);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int KillTimer(HWND__* hWnd, uint uIDEvent);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("kernel32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int SetCurrentDirectoryA(sbyte* pathname);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern uint IsDlgButtonChecked(HWND__* hDlg, int nIDButton);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int EnableWindow(HWND__* hWnd, int bEnable);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int SetWindowPos(HWND__* hWnd, HWND__* hWndInsertAfter, int X, int Y, int cx, int cy, uint uFlags);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int OffsetRect(tagRECT* lprc, int dx, int dy);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int CopyRect(tagRECT* lprcDst, tagRECT* lprcSrc);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int GetWindowRect(HWND__* hWnd, tagRECT* lpRect);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern HWND__* GetDesktopWindow();
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern HWND__* GetParent(HWND__* hWnd);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int DestroyWindow(HWND__* hWnd);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("SimConnect.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int SimConnect_Close(void* hSimConnect);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
     internal static extern int isdigit(int c);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("SimConnect.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int SimConnect_WeatherRequestObservationAtNearestStation(void* hSimConnect, uint RequestID, float lat, float lon);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("kernel32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern void GetLocalTime(_SYSTEMTIME* systemTime);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("SimConnect.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int SimConnect_RetrieveString(SIMCONNECT_RECV* pData, uint cbData, void* pStringV, sbyte** pszString, uint* pcbString);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int CheckDlgButton(HWND__* hDlg, int nIDButton, uint uCheck);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("SimConnect.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int SimConnect_RequestDataOnSimObjectType(void* hSimConnect, uint RequestID, uint DefineID, uint dwRadiusMeters, SIMCONNECT_SIMOBJECT_TYPE type);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("kernel32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal static extern uint GetTickCount();
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern HWND__* FindWindowA(sbyte* lpClassName, sbyte* lpWindowName);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("SimConnect.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int SimConnect_RequestDataOnSimObject(void* hSimConnect, uint RequestID, uint DefineID, uint ObjectID, SIMCONNECT_PERIOD Period, uint Flags, uint origin, uint interval, uint limit);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("SimConnect.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int SimConnect_SubscribeToSystemEvent(void* hSimConnect, uint EventID, sbyte* SystemEventName);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("SimConnect.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int SimConnect_SetNotificationGroupPriority(void* hSimConnect, uint GroupID, uint uPriority);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("SimConnect.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int SimConnect_AddClientEventToNotificationGroup(void* hSimConnect, uint GroupID, uint EventID, int bMaskable);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("SimConnect.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int SimConnect_MapClientEventToSimEvent(void* hSimConnect, uint EventID, sbyte* EventName);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("SimConnect.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int SimConnect_AddToDataDefinition(void* hSimConnect, uint DefineID, sbyte* DatumName, sbyte* UnitsName, SIMCONNECT_DATATYPE DatumType, float fEpsilon, uint DatumID);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int InvalidateRect(HWND__* hWnd, tagRECT* lpRect, int bErase);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("SimConnect.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int SimConnect_Open(void** phSimConnect, sbyte* szName, HWND__* hWnd, uint UserEventWin32, void* hEventHandle, uint ConfigIndex);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
     internal unsafe static extern sbyte* strtok(sbyte* text, sbyte* delimiters);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("kernel32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern uint GetPrivateProfileStringA(sbyte* lpAppName, sbyte* lpKeyName, sbyte* lpDefault, sbyte* lpReturnedString, uint nSize, sbyte* lpFileName);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("kernel32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int WritePrivateProfileStringA(sbyte* lpAppName, sbyte* lpKeyName, sbyte* lpString, sbyte* lpFileName);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("comdlg32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int GetSaveFileNameA(tagOFNA* ofn);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("kernel32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern uint GetCurrentDirectoryA(uint nBufferLength, sbyte* lpBuffer);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("comdlg32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int GetOpenFileNameA(tagOFNA* ofn);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
     internal unsafe static extern int ftell(_iobuf* stream);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", EntryPoint="strstr", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
     internal unsafe static extern sbyte* FindSubstring(sbyte* text, sbyte* subString);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
     internal unsafe static extern sbyte* fgets(sbyte* buffer, int maxCount, _iobuf* stream);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
     internal unsafe static extern int feof(_iobuf* stream);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
     internal unsafe static extern int fseek(_iobuf* stream, int offset, int origin);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
     internal unsafe static extern int fputs(sbyte* text, _iobuf* stream);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
     internal unsafe static extern int fclose(_iobuf* stream);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
     internal unsafe static extern _iobuf* fopen(sbyte* fileName, sbyte* mode);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("winmm.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern uint mciSendStringA(sbyte* lpstrCommand, sbyte* lpstrReturnString, uint uReturnLength, HWND__* hWndCallback);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("winmm.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal static extern uint mciSendCommandA(uint mciId, uint uMsg, uint dwParam1, uint dwParam2);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern HWND__* GetActiveWindow();
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
     internal unsafe static extern int fflush(_iobuf* stream);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int SendMessageA(HWND__* hWnd, uint Msg, uint wParam, int lParam);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern int SetDlgItemTextA(HWND__* hDlg, int nIDDlgItem, sbyte* lpString);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
+    [DllImport("user32.dll", SetLastError=true, CallingConvention=CallingConvention.StdCall)]
     internal unsafe static extern uint GetDlgItemTextA(HWND__* hDlg, int nIDDlgItem, sbyte* lpString, int cchMax);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
     internal unsafe static extern sbyte* strncpy(sbyte* destination, sbyte* source, uint count);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
     internal static extern int rand();
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
     internal static extern void srand(uint seed);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-graphics-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern void ConstructTexture(sf.Texture* texture);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-graphics-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern sf.Texture* InitializeTexture(sf.Texture* texture);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-graphics-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern void ConstructFont(sf.Font* font);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-graphics-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern sf.Font* InitializeFont(sf.Font* font);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-system-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern sf.Clock* InitializeClock(sf.Clock* clock);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-graphics-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern sf.RectangleShape* CreateRectangleShape(sf.RectangleShape* shape, sf.Vector2f* size);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-graphics-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern void ConstructRenderTexture(sf.RenderTexture* renderTexture);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-graphics-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern sf.RenderTexture* InitializeRenderTexture(sf.RenderTexture* renderTexture);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-graphics-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern void ConstructRenderWindow(sf.RenderWindow* window);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
+    [DllImport("sfml-graphics-2.dll", SetLastError=true, CallingConvention=CallingConvention.ThisCall)]
     internal unsafe static extern sf.RenderWindow* CreateRenderWindow(sf.RenderWindow* window);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
+    [DllImport("msvcp100.dll", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
     internal unsafe static extern std.locale._Locimp* GetGlobalLocale();
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
+    [DllImport("msvcp100.dll", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
     internal unsafe static extern std.locale._Locimp* InitLocale();
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
     internal unsafe static extern void free(void* block);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
     internal unsafe static extern void* memchr(void* buffer, int value, uint count);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", EntryPoint="time", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
     internal unsafe static extern long _time64(long* time);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
     internal unsafe static extern long _mktime64(tm* time);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", EntryPoint="localtime", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
     internal unsafe static extern tm* _localtime64(long* time);
 
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    [DllImport("", EntryPoint="", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
+    [DllImport("msvcrt.dll", SetLastError=true, CallingConvention=CallingConvention.Cdecl)]
     internal unsafe static extern double modf(double value, double* integerPart);
 
     #endregion
@@ -2573,8 +2573,8 @@ unsafe partial class Module1
             }
             else
             {
-                *(int*)str = *(int*)_Right;
-                *(int*)_Right = 0;
+                *(void**)str = *(void**)_Right;
+                *(void**)_Right = null;
             }
             *(int*)((byte*)str + 16) = *(int*)((byte*)_Right + 16);
             *(int*)((byte*)str + 20) = *(int*)((byte*)_Right + 20);
