@@ -46,19 +46,7 @@ unsafe partial class Module1
     internal static int Main()
     {
         module_init();
-        sbyte* className = CString("AutopilotMain");
-        tagWNDCLASSEXA windowClass = new tagWNDCLASSEXA();
-        windowClass.cbSize = (uint)sizeof(tagWNDCLASSEXA);
-        windowClass.lpfnWndProc = Marshal.GetFunctionPointerForDelegate(mainWindowProcedure);
-        windowClass.lpszClassName = className;
-        RegisterClassExA(&windowClass);
-        // Item captions are left empty.
-        HMENU__* menu = CreatePopupMenu();
-        foreach (uint item in MenuItems)
-            AppendMenuA(menu, 0u, item, CString(""));
-        // 0xCF0000 is WS_OVERLAPPEDWINDOW.
-        HWND__* hwnd = CreateWindowExA(0u, className, CString("Autopilot"), 0xCF0000u, 0, 0, 640, 480, null, menu, null, null);
-        ShowWindow(hwnd, 1);
+        HWND__* hwnd = CreateMainWindow();
         hApWindow = CreateAutopilotDialog(hwnd);
         // Hot keys 1 to 7 are Ctrl+Alt (3) with the digit key.
         for (int id = 1; id <= 7; id++)
@@ -75,6 +63,27 @@ unsafe partial class Module1
         }
         // WM_QUIT carries the code given to PostQuitMessage.
         return (int)(uint)msg.wParam;
+    }
+
+    /// <summary>
+    /// Registers the class that WndProc serves and creates the shown main window with its menu.
+    /// </summary>
+    internal static HWND__* CreateMainWindow()
+    {
+        sbyte* className = CString("AutopilotMain");
+        tagWNDCLASSEXA windowClass = new tagWNDCLASSEXA();
+        windowClass.cbSize = (uint)sizeof(tagWNDCLASSEXA);
+        windowClass.lpfnWndProc = Marshal.GetFunctionPointerForDelegate(mainWindowProcedure);
+        windowClass.lpszClassName = className;
+        RegisterClassExA(&windowClass);
+        // Item captions are left empty.
+        HMENU__* menu = CreatePopupMenu();
+        foreach (uint item in MenuItems)
+            AppendMenuA(menu, 0u, item, CString(""));
+        // 0xCF0000 is WS_OVERLAPPEDWINDOW.
+        HWND__* hwnd = CreateWindowExA(0u, className, CString("Autopilot"), 0xCF0000u, 0, 0, 640, 480, null, menu, null, null);
+        ShowWindow(hwnd, 1);
+        return hwnd;
     }
 
     /// <summary>
@@ -100,7 +109,7 @@ unsafe partial class Module1
     /// Builds the autopilot dialog in memory: its check boxes, then the heading and altitude
     /// fields.
     /// </summary>
-    private static HWND__* CreateAutopilotDialog(HWND__* parent)
+    internal static HWND__* CreateAutopilotDialog(HWND__* parent)
     {
         ushort* template = stackalloc ushort[1024];
         // WS_POPUP | WS_CAPTION | WS_SYSMENU | WS_VISIBLE, no DS_SETFONT, so no font name.

@@ -37,13 +37,13 @@ typedef struct Window {
     Menu *menu;
 } Window;
 
-static Window windows[256];
+static Window windows[1024];
 static int window_count;
 static struct { char name[64]; WNDPROC proc; } classes[16];
 static int class_count;
-static Menu menus[8];
+static Menu menus[64];
 static int menu_count;
-static struct { Window *owner; int id; } hotkeys[32];
+static struct { Window *owner; int id; } hotkeys[256];
 static int hotkey_count;
 static MSG queue[32];
 static int queue_count;
@@ -94,7 +94,7 @@ static const char *name_of(Window *w)
 
 static Window *new_window(const char *cls, const char *text, Window *parent)
 {
-    if (window_count == 256)
+    if (window_count == 1024)
         return NULL;
     Window *w = &windows[window_count++];
     memset(w, 0, sizeof *w);
@@ -115,6 +115,9 @@ static void post(void *hwnd, unsigned message, uintptr_t wparam)
 
 unsigned short RegisterClassExA(const WNDCLASSEXA *wc)
 {
+    for (int i = 0; i < class_count; i++)
+        if (strcmp(classes[i].name, wc->lpszClassName) == 0)
+            return 0; /* already registered */
     if (class_count == 16)
         return 0;
     snprintf(classes[class_count].name, 64, "%s", wc->lpszClassName);
@@ -326,7 +329,7 @@ int SendMessageA(void *hwnd, unsigned msg, unsigned wparam, int lparam)
 
 void *CreatePopupMenu(void)
 {
-    return menu_count < 8 ? &menus[menu_count++] : NULL;
+    return menu_count < 64 ? &menus[menu_count++] : NULL;
 }
 
 int AppendMenuA(void *hmenu, unsigned flags, unsigned id, const char *text)
@@ -390,7 +393,7 @@ int RegisterHotKey(void *hwnd, int id, unsigned modifiers, unsigned vk)
     for (int i = 0; i < hotkey_count; i++)
         if (hotkeys[i].id == id && hotkeys[i].owner == hwnd)
             return 0;
-    if (hotkey_count == 32)
+    if (hotkey_count == 256)
         return 0;
     hotkeys[hotkey_count].owner = live(hwnd);
     hotkeys[hotkey_count++].id = id;
