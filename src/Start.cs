@@ -150,7 +150,7 @@ unsafe partial class Module1
         icao = LoadTable(records, "airport", AirportSize, 0u, out airportindexmax, 0, AirportIdent, AirportLatitude, AirportLongitude, -1, AirportElevation);
         wp = LoadTable(records, "wp", WaypointSize, 0u, out waypointindexmax, 0, -1, WaypointLatitude, WaypointLongitude);
         // ac_defined scans every one of the AircraftCount slots.
-        aircrafts = LoadTable(records, "aircraft", AircraftSize, AircraftCount, out int aircraftcount, AircraftName);
+        aircrafts = LoadTable(records, "aircraft", AircraftSize, AircraftCount, out _, AircraftName);
     }
 
     /// <summary>
