@@ -306,9 +306,11 @@ int SetDlgItemTextA(void *dialog, int id, const char *text)
 static int click(Window *control)
 {
     unsigned kind = control->style & 0xF;
-    if (kind == 3 || kind == 9)
+    if (kind == 3 || kind == 9) {
         control->checked = !control->checked;
-    say("control %d clicked, %s", control->id, control->checked ? "checked" : "unchecked");
+        say("control %d clicked, %s", control->id, control->checked ? "checked" : "unchecked");
+    } else
+        say("control %d clicked", control->id);
     Window *dialog = control->parent;
     if (dialog && dialog->proc)
         dialog->proc(dialog, WM_COMMAND, (unsigned)control->id, 0);
