@@ -77,9 +77,10 @@ unsafe partial class Module1
         windowClass.lpszClassName = className;
         RegisterClassExA(&windowClass);
         // Item captions are left empty.
+        sbyte* empty = CString("");
         HMENU__* menu = CreatePopupMenu();
         foreach (uint item in MenuItems)
-            AppendMenuA(menu, 0u, item, CString(""));
+            AppendMenuA(menu, 0u, item, empty);
         // 0xCF0000 is WS_OVERLAPPEDWINDOW.
         HWND__* hwnd = CreateWindowExA(0u, className, CString("Autopilot"), 0xCF0000u, 0, 0, 640, 480, null, menu, null, null);
         ShowWindow(hwnd, 1);
@@ -112,18 +113,19 @@ unsafe partial class Module1
     internal static HWND__* CreateAutopilotDialog(HWND__* parent)
     {
         ushort* template = stackalloc ushort[1024];
+        sbyte* empty = CString("");
         // WS_POPUP | WS_CAPTION | WS_SYSMENU | WS_VISIBLE, no DS_SETFONT, so no font name.
         ushort* p = InitDialog(template, CString("Autopilot panel"), 0x90C80000u, (ushort)(DialogButtons.Length + 2), null, 0, 10, 10, 180, 190);
         short y = 4;
         foreach (ushort id in DialogButtons)
         {
             // Class 0x80 is a button; style 3 (BS_AUTOCHECKBOX) with WS_CHILD | WS_VISIBLE.
-            p = CreateDlgControl(p, 0x80, id, CString(""), 0x50000003u, 4, y, 100, 12);
+            p = CreateDlgControl(p, 0x80, id, empty, 0x50000003u, 4, y, 100, 12);
             y += 14;
         }
         // Class 0x81 is an edit field, with WS_CHILD | WS_VISIBLE | WS_BORDER.
-        p = CreateDlgControl(p, 0x81, HeadingDisplay, CString(""), 0x50800000u, 110, 4, 60, 12);
-        CreateDlgControl(p, 0x81, AltitudeDisplay, CString(""), 0x50800000u, 110, 18, 60, 12);
+        p = CreateDlgControl(p, 0x81, HeadingDisplay, empty, 0x50800000u, 110, 4, 60, 12);
+        CreateDlgControl(p, 0x81, AltitudeDisplay, empty, 0x50800000u, 110, 18, 60, 12);
         return CreateDialogIndirectParamA(null, template, parent, null, 0);
     }
 

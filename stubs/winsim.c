@@ -413,10 +413,11 @@ static Window *main_window(void)
 
 static Window *dialog_control(int id)
 {
-    for (int i = window_count - 1; i >= 0; i--)
-        if (windows[i].alive && windows[i].dialog && control_of(&windows[i], id))
-            return control_of(&windows[i], id);
-    return NULL;
+    Window *control = NULL;
+    for (int i = window_count - 1; i >= 0 && !control; i--)
+        if (windows[i].alive && windows[i].dialog)
+            control = control_of(&windows[i], id);
+    return control;
 }
 
 /* Takes the next posted message, else turns the next input line into one. */
