@@ -1691,7 +1691,7 @@ unsafe partial class Module1
     internal static void TransmitAxisEvent33(Autopilot* ap, double val)
     {
         if (hSimConnect != null)
-            SimConnect_TransmitClientEvent(hSimConnect, 0u, 33u, (uint)(val * 16383d), 1u, 16u);
+            SimConnect_TransmitClientEvent(hSimConnect, 0u, 33u, (uint)(int)(val * 16383d), 1u, 16u);
     }
 
     #endregion

@@ -116,9 +116,10 @@ public unsafe class SimulatorTests : ProgramTest
         Module1.TransmitEvent48Off(Module1.app);
         Module1.SetFlapsPosition(Module1.app, 2);
         Module1.TransmitAxisEvent33(Module1.app, 0.5);
+        Module1.TransmitAxisEvent33(Module1.app, -0.5);
         Module1.IncreaseSimRate(Module1.app);
         Module1.DecreaseSimRate(Module1.app);
-        Assert.Equal(new[] { "15 270", "35 10000", "36 10000", "35 -16383", "36 -16383", "16 1", "48 0", "24 8190", "33 8191", "44 1", "45 1" }, Events());
+        Assert.Equal(new[] { "15 270", "35 10000", "36 10000", "35 -16383", "36 -16383", "16 1", "48 0", "24 8190", "33 8191", "33 -8191", "44 1", "45 1" }, Events());
     }
 
     [Fact]
