@@ -1756,7 +1756,7 @@ unsafe partial class Module1
         // Style bit 64 (DS_SETFONT) means a point size and face name follow the title.
         if ((style & 64u) != 0u)
         {
-            *p++ = 8;
+            *p++ = fontsize;
             length = MultiByteToWideChar(0u, 0u, fontname, -1, (char*)p, 0);
             p += MultiByteToWideChar(0u, 0u, fontname, -1, (char*)p, length);
         }
