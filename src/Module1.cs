@@ -1691,7 +1691,7 @@ unsafe partial class Module1
     internal static void TransmitAxisEvent33(Autopilot* ap, double val)
     {
         if (hSimConnect != null)
-            SimConnect_TransmitClientEvent(hSimConnect, 0u, 33u, (uint)(int)(val * 16383d), 1u, 16u);
+            SimConnect_TransmitClientEvent(hSimConnect, 0u, 33u, (uint)(int)(val * AxisLimit), 1u, 16u);
     }
 
     #endregion
@@ -1913,14 +1913,14 @@ unsafe partial class Module1
     /// </summary>
     internal static void init_errors()
     {
-        DoubleAt(app, 59007232) = 0d;
+        DoubleAt(app, GroundSpeedErrorSum) = 0d;
         DoubleAt(app, 59007272) = 0d;
         DoubleAt(app, HeadingErrorSum) = 0d;
-        DoubleAt(app, 59007256) = 0d;
+        DoubleAt(app, AirSpeedErrorSum) = 0d;
         DoubleAt(app, 59007504) = 0d;
-        DoubleAt(app, 59007496) = 0d;
-        DoubleAt(app, 59007440) = 0d;
-        DoubleAt(app, 59006088) = 0d;
+        DoubleAt(app, BankErrorSum) = 0d;
+        DoubleAt(app, PitchErrorSum) = 0d;
+        DoubleAt(app, SteeringErrorSum) = 0d;
     }
 
     /// <summary>
