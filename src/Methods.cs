@@ -189,7 +189,7 @@ unsafe partial class Module1
     /// </summary>
     private static double PiCommand(Autopilot* ap, int errorSum, double error)
     {
-        DoubleAt(ap, errorSum) = error / timeacc + DoubleAt(ap, errorSum);
+        DoubleAt(ap, errorSum) += error / timeacc;
         return error * ControlGain + DoubleAt(ap, errorSum) * IntegralGain;
     }
 

@@ -1355,7 +1355,7 @@ unsafe partial class Module1
         // Only small errors feed the integral, so a large turn does not wind up the sum. Dividing
         // by timeacc means a higher sim rate adds less per call.
         if (diff > -maxbank && diff < maxbank)
-            DoubleAt(ap, HeadingErrorSum) = diff / timeacc + DoubleAt(ap, HeadingErrorSum);
+            DoubleAt(ap, HeadingErrorSum) += diff / timeacc;
         // The upper clamp tests diff and the lower tests bank. The two are the same here because
         // bank was just set to diff.
         if (diff > maxbank)
@@ -1899,7 +1899,7 @@ unsafe partial class Module1
         // Values above 180 become the equivalent negative turn; for example, 340 becomes -20.
         // Exactly 180 stays +180.
         if (diff > 180d && diff < 360d)
-            diff = (360d - diff) * -1d;
+            diff = diff - 360d;
         return diff;
     }
 
@@ -2020,21 +2020,21 @@ unsafe partial class Module1
         else if (wParam == 1u)
         {
             if (mapmode == 0)
-                useroffsx = (float)(useroffsx - 30d);
+                useroffsx -= 30f;
         }
         else if (wParam == 2u)
         {
             if (mapmode == 0)
-                useroffsx = (float)(useroffsx + 30d);
+                useroffsx += 30f;
         }
         else if (wParam == 3u)
         {
             if (mapmode == 0)
-                useroffsy = (float)(useroffsy - 30d);
+                useroffsy -= 30f;
         }
         else if (wParam == 4u && mapmode == 0)
         {
-            useroffsy = (float)(useroffsy + 30d);
+            useroffsy += 30f;
         }
         return 0;
     }
@@ -2317,7 +2317,7 @@ unsafe partial class Module1
         use_trueheadings = ouse_trueheadings;
         IntAt(app, 59007676) = 2;
         reachedaltitudeflag = false;
-        *((sbyte*)app + 58466968) = 0;
+        ByteAt(app, 58466968) = 0;
         trackingstep = 0;
         say1000 = false;
         say500 = false;
