@@ -15,7 +15,7 @@ unsafe partial class Module1
     /// <summary>
     /// Size of the state block: the highest offset used, 59007688, plus its four bytes.
     /// </summary>
-    private const uint AutopilotSize = 59007692u;
+    internal const uint AutopilotSize = 59007692u;
 
     /// <summary>
     /// Check boxes of the autopilot dialog, the ones ResetDialogButtons clears.

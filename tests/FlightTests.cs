@@ -1,8 +1,7 @@
 using Xunit;
 
 /// <summary>
-/// Jobs 6, 7 and 11 with no simulator connection: steering, attitude, speed and tracking state
-/// kept in the block.
+/// Steering, attitude, speed and tracking state kept in the block, with no simulator connection.
 /// </summary>
 public unsafe class FlightStateTests : BlockTest
 {
@@ -47,33 +46,32 @@ public unsafe class FlightStateTests : BlockTest
     [Fact]
     public void SpeedRunsOnlyWhenEnabledAndPicksAirOrGround()
     {
-        const int airSum = 59007256, groundSum = 59007232;
         D(Offset.TargetSpeed) = 100d;
         D(Offset.AirSpeed) = 90d;
         D(Offset.GroundSpeed) = 96d;
         Assert.False(Module1.SetSpeed(Module1.app, 0d, 1));
-        Assert.Equal((10d, 0d), (D(airSum), D(groundSum)));
+        Assert.Equal((10d, 0d), (D(Offset.AirSpeedErrorSum), D(Offset.GroundSpeedErrorSum)));
         B(Offset.OnGround) = 1;
         Module1.SetSpeed(Module1.app, 0d, 1);
-        Assert.Equal((10d, 4d), (D(airSum), D(groundSum)));
+        Assert.Equal((10d, 4d), (D(Offset.AirSpeedErrorSum), D(Offset.GroundSpeedErrorSum)));
         Module1.process_speed();
         I(Offset.SpeedMode) = 2;
         Module1.process_speed();
-        Assert.Equal(4d, D(groundSum));
+        Assert.Equal(4d, D(Offset.GroundSpeedErrorSum));
         B(Offset.SpeedFlag) = 1;
         Module1.process_speed();
-        Assert.Equal(8d, D(groundSum));
+        Assert.Equal(8d, D(Offset.GroundSpeedErrorSum));
     }
 
     [Fact]
     public void TrackingOffClearsTrackingAndTrailingTemporaryFixes()
     {
-        byte* fixes = (byte*)Module1.calloc(4u, 120u);
+        byte* fixes = (byte*)Module1.calloc(4u, Offset.NavaidSize);
         Module1.fix = fixes;
         Module1.fixindexmax = 4;
-        fixes[113] = 1;
-        fixes[2 * 120 + 113] = 1;
-        fixes[3 * 120 + 113] = 1;
+        fixes[Offset.NavaidTemporary] = 1;
+        fixes[2 * Offset.NavaidSize + Offset.NavaidTemporary] = 1;
+        fixes[3 * Offset.NavaidSize + Offset.NavaidTemporary] = 1;
         Module1.trackingmode = 3;
         Module1.trackingstep = 2;
         Module1.say500 = true;
@@ -82,7 +80,7 @@ public unsafe class FlightStateTests : BlockTest
         Module1.tracking_off();
         Assert.Equal((0, 0, false, true), (Module1.trackingmode, Module1.trackingstep, Module1.say500, Module1.use_trueheadings));
         Assert.Equal((0, 2, 2), (I(Offset.TargetCount), I(59007676), Module1.fixindexmax));
-        fixes[113 + 120] = 1;
+        fixes[Offset.NavaidSize + Offset.NavaidTemporary] = 1;
         Module1.RemoveTrailingTemporaryFixes();
         Assert.Equal(1, Module1.fixindexmax);
     }
@@ -102,7 +100,8 @@ public unsafe class FlightStateTests : BlockTest
 }
 
 /// <summary>
-/// Jobs 6, 7 and 8 with the simulator connected through the start: what the simulator receives.
+/// Steering, speed and commands with the simulator connected through the start: what the
+/// simulator receives.
 /// </summary>
 public unsafe class SimulatorTests : ProgramTest
 {

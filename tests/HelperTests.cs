@@ -1,7 +1,7 @@
 using Xunit;
 
 /// <summary>
-/// Jobs 13 and 14: text and heading helpers, native string and rectangle helpers.
+/// Text and heading helpers, native string and rectangle helpers.
 /// </summary>
 public unsafe class HelperTests : BlockTest
 {

@@ -2,8 +2,8 @@ using System;
 using Xunit;
 
 /// <summary>
-/// Jobs 9, 10 and 12: the nearby-target table, target geometry and the database look-ups, on the
-/// shipped navigation data.
+/// The nearby-target table, target geometry and the database look-ups, on the shipped navigation
+/// data.
 /// </summary>
 public unsafe class NavigationTests : BlockTest
 {

@@ -19,10 +19,12 @@ static class Offset
     public const int Longitude = 59006504, Latitude = 59006512, SelectedAltitude = 59007208, TargetSpeed = 59007240;
     public const int TargetCount = 59007348, SelectedHeading = 59007400, HeadingErrorSum = 59007408;
     public const int TargetBank = 59007416, TargetPitch = 59007432, BankErrorSum = 59007496;
+    public const int GroundSpeedErrorSum = 59007232, AirSpeedErrorSum = 59007256;
     public const int SpeedFlag = 59007637, SpeedMode = 59007688;
     public const int TargetSize = 456, EntryName = 12, EntryIdent = 76, EntryType = 332, EntryFrequency = 336;
     public const int EntryLatitude = 344, EntryLongitude = 352, EntryElevation = 360, EntryCourse = 408;
     public const int EntryGlideSlope = 416, EntryRange = 448;
+    public const uint NavaidSize = 120, NavaidTemporary = 113;
 }
 
 /// <summary>
@@ -45,7 +47,7 @@ public unsafe class BlockTest : IDisposable
             Module1.module_init();
         else
         {
-            Module1.app = (Autopilot*)Module1.calloc(1u, 59007692u);
+            Module1.app = (Autopilot*)Module1.calloc(1u, Module1.AutopilotSize);
             Module1.LoadNavigationData(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "navdata.csv"));
             Module1.hSimConnect = null;
             D(Offset.BankFactor) = 1d;

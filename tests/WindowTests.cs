@@ -6,7 +6,7 @@ using System.Speech.Synthesis;
 using Xunit;
 
 /// <summary>
-/// Jobs 1 to 5, 15 and 16: the program, its windows, menus and dialog, the wrappers and speech.
+/// The program, its windows, menus and dialog, the wrappers and speech.
 /// </summary>
 public unsafe class WindowTests : ProgramTest
 {
